@@ -219,6 +219,19 @@ namespace CydaNix.Security
                                              2, _initializationVector, _encryptionKeySize );
         }    // DecryptPassword
 
+        // the byte forms carry no salt, so the key comes from the pass phrase alone
+        public override byte[] DecryptPassword ( byte[] encodedPassword )
+        {
+            return Encoding.ASCII.GetBytes ( Cryosis.DecryptToString ( encodedPassword, _passPhrase, "", _hashAlgorithm,
+                                                                        2, _initializationVector, _encryptionKeySize ) );
+        }    // DecryptPassword
+
+        public override byte[] EncryptPassword ( byte[] password )
+        {
+            return Cryosis.Encrypt ( password, _passPhrase, "", _hashAlgorithm,
+                                     2, _initializationVector, _encryptionKeySize );
+        }    // EncryptPassword
+
         public override bool DeleteUser ( string UserName, bool DeleteAllRelatedData )
         {
             using ( SqlConnection connection =

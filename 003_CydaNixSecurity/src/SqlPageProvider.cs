@@ -119,10 +119,10 @@ namespace CydaNix.Security
         }
 
         /// <summary>
-        /// Finds the Pages belonging to specified page in the database.
+        /// Finds the Pages belonging to specified role in the database.
         /// </summary>
-        /// <param name="PageName">The name of the page.</param>
-        /// <returns>String - The Pages belonging to the page.</returns>
+        /// <param name="PageName">The name of the role.</param>
+        /// <returns>String - The Pages belonging to the role.</returns>
         public override String[] FindPagesInRole(String PageName)
         {
             using (SqlConnection conn = new SqlConnection(connectionString))
@@ -131,8 +131,8 @@ namespace CydaNix.Security
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.Add(new SqlParameter("@PageName", PageName));
-                    // The match pattern is fixed here and is not taken from the caller.
-                    cmd.Parameters.Add(new SqlParameter("@PageNameToMatch", "b"));
+                    // The LIKE pattern that matches every name, so all the pages of the role come back.
+                    cmd.Parameters.Add(new SqlParameter("@PageNameToMatch", "%"));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     conn.Open();
                     // Names are collected in the order the procedure returns them. An empty result

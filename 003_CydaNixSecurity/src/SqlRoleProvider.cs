@@ -130,8 +130,8 @@ namespace CydaNix.Security
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.Add(new SqlParameter("@RoleName", RoleName));
-                    // The match pattern is fixed here and is not taken from the caller.
-                    cmd.Parameters.Add(new SqlParameter("@UserNameToMatch", "b"));
+                    // The LIKE pattern that matches every name, so all the users of the role come back.
+                    cmd.Parameters.Add(new SqlParameter("@UserNameToMatch", "%"));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     conn.Open();
                     // UserName values are gathered in the order returned. An empty result gives an

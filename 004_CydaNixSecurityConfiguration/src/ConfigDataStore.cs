@@ -51,7 +51,7 @@ namespace CydaNix.Security.Configuration
                 }
                 else
                 {
-                            Run runWin = new Run();
+                            Configure runWin = new Configure();
                             if (runWin.ShowDialog() == DialogResult.Cancel)
                             {
                                 runWin.Close();

@@ -1,0 +1,11 @@
+using System.Collections;
+
+namespace CydaNix.Data
+{
+	public class DemographList : CollectionBase
+	{
+		public DemographList( )
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace CydaNix.Security.Configuration.Exceptions
+{
+	public class ConfigStoreWriteException : Exception
+	{
+		public ConfigStoreWriteException(string message) : base(message)
+		{
+		}
+	}
+}
