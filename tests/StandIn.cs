@@ -69,17 +69,37 @@ namespace CydaNix.Tests
         /// </summary>
         public static void Answering(Action<Form> answer, Action modal)
         {
+            Exception failure = null;
             using (Timer timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (sender, e) =>
                 {
                     Form open = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                    if (open != null)
-                        answer(open);
+                    if (open == null)
+                        return;
+                    // Answered from the form's own queue, not inside the tick, so that the timer
+                    // goes on ticking in a modal form the answer opens. After a failure the forms
+                    // are cancelled rather than left waiting.
+                    open.BeginInvoke((Action)(() =>
+                    {
+                        try
+                        {
+                            if (failure == null)
+                                answer(open);
+                            else
+                                Click(open, "btnCancel");
+                        }
+                        catch (Exception error)
+                        {
+                            failure = error;
+                        }
+                    }));
                 };
                 timer.Start();
                 modal();
             }
+            if (failure != null)
+                throw new Exception("Answering a form failed.", failure);
         }
 
         public static T Control<T>(Form form, string name) where T : Control

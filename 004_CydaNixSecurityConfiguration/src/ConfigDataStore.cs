@@ -169,7 +169,7 @@ namespace CydaNix.Security.Configuration
 
                 IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForDomain();
 
-                IsolatedStorageFileStream isfs = new IsolatedStorageFileStream(DATA_STORE_NAME, FileMode.OpenOrCreate, FileAccess.Write, isoFile);
+                IsolatedStorageFileStream isfs = new IsolatedStorageFileStream(DATA_STORE_NAME, FileMode.Create, FileAccess.Write, isoFile);
                 isfs.Write(buf, 0, buf.Length);
                 isfs.Close();
             }

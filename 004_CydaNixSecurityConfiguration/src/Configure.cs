@@ -313,9 +313,11 @@ namespace CydaNix.Security.Configuration
 				configStore.ServiceUser = txtServiceUser.Text;
 				configStore.ServicePassword = txtServicePassword.Text;
 
-				// Setting this flag lets the close already started by btnSave's DialogResult go
-				// through.
+				// Setting this flag lets the close go through. Mono raises FormClosing as soon as
+				// btnSave's DialogResult is set, before this handler runs, so the close is asked for
+				// again here.
 				IsValidated = true;
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 
@@ -331,8 +333,10 @@ namespace CydaNix.Security.Configuration
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			// btnCancel has DialogResult.Cancel. The flag must be set here, or
-			// Configure_FormClosing would cancel that close too.
+			// Configure_FormClosing would cancel that close too; under Mono that close has already
+			// been refused, so it is asked for again.
 			IsValidated = true;
+			this.DialogResult = DialogResult.Cancel;
 		}
 
 		private void btnGeneratePP_Click(object sender, System.EventArgs e)
