@@ -5,6 +5,7 @@
 # local Kerberos realm (../krb5-realm.sh). stop.sh ends what this starts. The variables a client
 # needs are written to $CYDANIX_STUBS/env.
 set -euo pipefail
+export PATH="$PATH:/usr/sbin:/sbin"
 here=$(cd "$(dirname "$0")" && pwd)
 root=$(cd "$here/../.." && pwd)
 dir=${CYDANIX_STUBS:-${TMPDIR:-/tmp}/cydanix-stubs}
