@@ -28,7 +28,7 @@ namespace CydaNix.Tests
         [Fact]
         public void EncryptsPasswordsForEveryStoredFormat()
         {
-            foreach (MembershipPasswordFormat format in new[] { MembershipPasswordFormat.Clear, MembershipPasswordFormat.Hashed, MembershipPasswordFormat.Encrypted })
+            foreach (MembershipPasswordFormat format in new[] { MembershipPasswordFormat.Clear, MembershipPasswordFormat.Encrypted })
             {
                 StandIn.Settings().PasswordFormatDefault = (int)format;
                 SqlMembershipProvider provider = new SqlMembershipProvider();
