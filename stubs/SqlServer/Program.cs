@@ -62,7 +62,6 @@ class Session(TcpClient client)
 {
     const byte TYPE_BATCH = 0x01, TYPE_RPC = 0x03, TYPE_ATTENTION = 0x06, TYPE_LOGIN = 0x10, TYPE_PRELOGIN = 0x12;
     const ushort DONE_MORE = 0x01, DONE_ERROR = 0x02, DONE_COUNT = 0x10, DONE_ATTENTION = 0x20;
-    static readonly byte[] Collation = [0x09, 0x04, 0xD0, 0x00, 0x34];   // SQL_Latin1_General_CP1_CI_AS
 
     readonly NetworkStream stream = client.GetStream();
     MySqlConnection db;
@@ -180,7 +179,7 @@ class Session(TcpClient client)
             return false;
         }
         response.EnvChange(1, database, "master");
-        response.EnvChange(7, Collation, []);
+        response.EnvChange(7, [(byte)TokenWriter.Collation.Length, .. TokenWriter.Collation], [0]);
         response.EnvChange(4, packetSize.ToString(), "4096");
         byte[] program = Encoding.Unicode.GetBytes("Microsoft SQL Server");
         response.Byte(0xAD);
@@ -393,6 +392,7 @@ class TdsReader(byte[] data)
 // Writes the TDS tokens of a response.
 class TokenWriter
 {
+    public static readonly byte[] Collation = [0x09, 0x04, 0xD0, 0x00, 0x34];   // SQL_Latin1_General_CP1_CI_AS
     readonly MemoryStream buffer = new();
     public byte[] ToArray() => buffer.ToArray();
     public void Byte(byte value) => buffer.WriteByte(value);
@@ -422,13 +422,9 @@ class TokenWriter
     public void EnvChange(byte type, string newValue, string oldValue) =>
         EnvChange(type, [(byte)newValue.Length, .. Encoding.Unicode.GetBytes(newValue)], [(byte)oldValue.Length, .. Encoding.Unicode.GetBytes(oldValue)]);
 
+    // The values come with their length prefixes.
     public void EnvChange(byte type, byte[] newValue, byte[] oldValue)
     {
-        if (type == 7)   // collation: B_VARBYTE values
-        {
-            newValue = [(byte)newValue.Length, .. newValue];
-            oldValue = [(byte)oldValue.Length, .. oldValue];
-        }
         Byte(0xE3);
         UShort((ushort)(1 + newValue.Length + oldValue.Length));
         Bytes([type, .. newValue, .. oldValue]);
@@ -447,7 +443,7 @@ class TokenWriter
 
     public void TypeInfo(Type type)
     {
-        if (type == typeof(string)) Bytes([0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34]);   // nvarchar(max)
+        if (type == typeof(string)) Bytes([0xE7, 0xFF, 0xFF, .. Collation]);                   // nvarchar(max)
         else if (type == typeof(byte[])) Bytes([0xA5, 0xFF, 0xFF]);                          // varbinary(max)
         else if (type == typeof(bool)) Bytes([0x68, 1]);
         else if (type == typeof(DateTime)) Bytes([0x6F, 8]);
