@@ -66,10 +66,19 @@ namespace CydaNix.Tests
         [Fact]
         public void CreatesAccountsWithUniqueNamesAndEmails()
         {
-            SqlMembershipProvider provider = WithUser("ada");
+            ConfigStore settings = StandIn.Settings();
+            settings.ApprovalStatusDefault = true;
+            settings.LockOutStatusDefault = false;
+            SqlMembershipProvider provider = new SqlMembershipProvider();
             MembershipCreateStatus status;
 
+            MembershipUser created = Create(provider, "ada", "ada@example.com", out status);
+            Assert.Equal(MembershipCreateStatus.Success, status);
             MembershipUser user = provider.GetUser("ada", false);
+            Assert.True(created.IsApproved);
+            Assert.False(created.IsLockedOut);
+            Assert.Equal(user.IsApproved, created.IsApproved);
+            Assert.Equal(user.IsLockedOut, created.IsLockedOut);
             Assert.Equal("ada@example.com", user.Email);
             Assert.Equal("Favourite colour?", user.PasswordQuestion);
             Assert.Null(Create(provider, "ada", "other@example.com", out status));

@@ -197,7 +197,7 @@ namespace CydaNix.Security
                 if ( ( int ) cmd.Parameters["@ReturnValue"].Value == 0 )
                 {
                     MembershipUser user = new MembershipUser ( ProviderName, UserName, PasswordQuestion, "",
-                                                               ConfigDataStore.ConfigStorage.ApprovalStatusDefault, ConfigDataStore.ConfigStorage.ApprovalStatusDefault,
+                                                               ConfigDataStore.ConfigStorage.ApprovalStatusDefault, ConfigDataStore.ConfigStorage.LockOutStatusDefault,
                                                                DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now,
                                                                DateTime.Now, this, Email );
                     status = MembershipCreateStatus.Success;
