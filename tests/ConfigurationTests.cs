@@ -74,7 +74,8 @@ namespace CydaNix.Tests
             {
                 ApplicationName = "Enrolment", OriginatingCenterID = "OC1", LoadingCenterID = "LC1", SavePath = folder,
                 TemplateQuality = "80", DatabaseServer = StandIn.Server, DatabaseName = StandIn.Database,
-                DatabaseUser = StandIn.User, DatabasePassword = StandIn.Password, PasswordAttemptWindow = 20
+                DatabaseUser = StandIn.User, DatabasePassword = StandIn.Password, PasswordAttemptWindow = 20,
+                ServiceUser = "upload", ServicePassword = "upload-1", PasswordFormatDefault = (int)MembershipPasswordFormat.Clear
             };
             List<string> messages = new List<string>();
             List<string> passPhrases = new List<string>();
@@ -137,6 +138,7 @@ namespace CydaNix.Tests
             Assert.Equal(16, store.InitializationVector.Length);
             Assert.Equal(StandIn.Database, store.DatabaseName);
             Assert.Equal(20, store.PasswordAttemptWindow);
+            Assert.Equal((int)MembershipPasswordFormat.Clear, store.PasswordFormatDefault);
             Assert.Equal(128, store.EncryptionKeySize);
             Assert.True(Directory.Exists(Path.Combine(folder, "My Data")));
 
@@ -170,6 +172,8 @@ namespace CydaNix.Tests
                     StandIn.Control<TextBox>(form, "txtLoadingCenter").Text = "LC1";
                     StandIn.Control<TextBox>(form, "txtSavePath").Text = folder;
                     StandIn.Control<TextBox>(form, "txtTempQuality").Text = "80";
+                    StandIn.Control<TextBox>(form, "txtServiceUser").Text = "upload";
+                    StandIn.Control<TextBox>(form, "txtServicePassword").Text = "upload-1";
                     StandIn.Control<TextBox>(form, "txtUsername").Text = StandIn.User;
                     StandIn.Control<TextBox>(form, "txtPassword").Text = StandIn.Password;
                     StandIn.Click(form, "btnGeneratePP");

@@ -25,6 +25,15 @@ namespace CydaNix.Tests
             documents.Remove("Passport");
             Assert.False(documents.Contains(new Document("Passport")));
             Assert.Equal("Licence", documents[0].DocumentType);
+
+            // Setting an index replaces the document there, unless another one has that type.
+            documents.Add(new Document("Passport"));
+            documents[0] = new Document("Certificate");
+            Assert.Equal("Certificate", documents[0].DocumentType);
+            Document passport = new Document("Passport");
+            documents[1] = passport;
+            Assert.Same(passport, documents[1]);
+            Assert.Throws<Exception>(() => documents[0] = new Document("Passport"));
         }
 
         [Fact]
@@ -41,6 +50,13 @@ namespace CydaNix.Tests
             Assert.True(lgas.Contains(sameId));
             Assert.True(lgas.Remove(sameId));
             Assert.Empty(lgas);
+
+            Lga epe = new Lga("Epe", "EPE", state, DateTime.Now);
+            lgas.Add(ikeja);
+            lgas[0] = epe;
+            Assert.Same(epe, lgas[0]);
+            lgas.Add(ikeja);
+            Assert.Throws<Exception>(() => lgas[0] = sameId);
         }
 
         [Fact]
@@ -88,7 +104,8 @@ namespace CydaNix.Tests
                 insert.ExecuteNonQuery();
             }
 
-            MembershipIDManager manager = new MembershipIDManager(StandIn.Connection);
+            // A pool of one connection: a reader left open would keep it from the next call.
+            MembershipIDManager manager = new MembershipIDManager(StandIn.Connection + ";Max Pool Size=1");
             MembID profile = manager.GetMembID(member);
             Assert.Equal("Chukwu", profile.MiddleName);
             Assert.Equal(new DateTime(2005, 6, 4), profile.DateOfMarriage);
@@ -100,7 +117,9 @@ namespace CydaNix.Tests
         [Fact]
         public void KeepsTheLgasOfAState()
         {
-            LgaManager manager = new LgaManager(StandIn.Connection);
+            // A pool of two, as a list holds one for its rows and one for their state: a reader left
+            // open would keep one from the next call.
+            LgaManager manager = new LgaManager(StandIn.Connection + ";Max Pool Size=2");
             Guid ikeja = Guid.NewGuid(), epe = Guid.NewGuid();
             DateTime modified = new DateTime(2026, 12, 14, 10, 30, 0);
 

@@ -37,9 +37,10 @@ namespace CydaNix.Tests
                 Assert.NotEqual("Secret-1", encrypted);
                 Assert.NotEqual(encrypted, provider.EncryptPassword("Secret-1", "salt-two"));
                 Assert.Equal("Secret-1", provider.DecryptPassword(encrypted, "salt-one"));
+                Assert.Equal("Sécret-1", provider.DecryptPassword(provider.EncryptPassword("Sécret-1", "salt-one"), "salt-one"));
 
-                byte[] bytes = provider.EncryptPassword(Encoding.ASCII.GetBytes("Secret-2"));
-                Assert.Equal("Secret-2", Encoding.ASCII.GetString(provider.DecryptPassword(bytes)));
+                byte[] bytes = provider.EncryptPassword(Encoding.UTF8.GetBytes("Sécret-2"));
+                Assert.Equal("Sécret-2", Encoding.UTF8.GetString(provider.DecryptPassword(bytes)));
             }
         }
 
@@ -81,6 +82,9 @@ namespace CydaNix.Tests
             Assert.Equal(user.IsLockedOut, created.IsLockedOut);
             Assert.Equal("ada@example.com", user.Email);
             Assert.Equal("Favourite colour?", user.PasswordQuestion);
+            // The caller's approval stands over the default.
+            Assert.False(provider.CreateUser("cleo", "Secret-1", "cleo@example.com", "", "", false, out status).IsApproved);
+            Assert.False(provider.GetUser("cleo", false).IsApproved);
             Assert.Null(Create(provider, "ada", "other@example.com", out status));
             Assert.Equal(MembershipCreateStatus.UserRejected, status);
             Assert.Null(Create(provider, "bola", "ada@example.com", out status));
@@ -113,6 +117,12 @@ namespace CydaNix.Tests
             Assert.True(provider.UnlockUser("ada"));
             Assert.True(provider.ValidateUser("ada", "Secret-1"));
             Assert.False(provider.UnlockUser("nobody"));
+
+            // A password kept in clear format is never matched by an empty one.
+            Instances.ConfigDataStore.ConfigStorage.PasswordFormatDefault = (int)MembershipPasswordFormat.Clear;
+            SqlMembershipProvider clear = new SqlMembershipProvider();
+            Assert.True(clear.ChangePassword("ada", "Secret-1", "Secret-2"));
+            Assert.False(clear.ValidateUser("ada", ""));
         }
 
         [Fact]
@@ -150,6 +160,15 @@ namespace CydaNix.Tests
             provider.GetPassword("ada", "red");
             Assert.True(provider.GetUser("ada", false).IsLockedOut);
             Assert.Null(provider.GetPassword("ada", "blue"));
+
+            // Neither works where the settings turn it off.
+            ConfigStore settings = Instances.ConfigDataStore.ConfigStorage;
+            settings.PasswordRetrievalEnabled = settings.PasswordResetEnabled = false;
+            provider = new SqlMembershipProvider();
+            Assert.True(provider.UnlockUser("ada"));
+            Assert.Throws<NotSupportedException>(() => provider.GetPassword("ada", "blue"));
+            Assert.Throws<NotSupportedException>(() => provider.ResetPassword("ada", "blue"));
+            Assert.True(provider.ValidateUser("ada", reset));
         }
 
         [Fact]
@@ -228,6 +247,8 @@ namespace CydaNix.Tests
             Assert.False(roles.IsUserInRole("ada", "Admin"));
             Assert.Equal(new[] { "Clerk" }, roles.GetRolesForUser("ada"));
 
+            Assert.Throws<InvalidOperationException>(() => roles.DeleteRole("Clerk", true));
+            Assert.True(roles.RoleExists("Clerk"));
             Assert.True(roles.DeleteRole("Clerk", false));
             Assert.Empty(roles.GetRolesForUser("ada"));
             Assert.Equal(new[] { "Admin" }, roles.GetAllRoles());
@@ -261,6 +282,8 @@ namespace CydaNix.Tests
             Assert.True(pages.DeletePage("Reports", false));
             Assert.False(pages.PageExists("Reports"));
             Assert.Equal(new[] { "Enrol" }, pages.GetPagesInRole("Admin"));
+            Assert.Throws<InvalidOperationException>(() => pages.DeletePage("Enrol", true));
+            Assert.True(pages.PageExists("Enrol"));
         }
     }
 }

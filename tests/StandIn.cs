@@ -40,6 +40,7 @@ namespace CydaNix.Tests
             store.MaxInvalidPasswordAttempt = 3;
             store.PasswordAttemptWindow = 10;
             store.RequiresUniqueEmail = true;
+            store.PasswordRetrievalEnabled = store.PasswordResetEnabled = true;
             return store;
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
 using CydaNix.Xml;
 using Xunit;
@@ -48,7 +47,7 @@ namespace CydaNix.Tests
         }
 
         [Fact]
-        public void WorkersXmlWritesAWorkerFileAndCutsABadRecordShort()
+        public void WorkersXmlWritesAWorkerFileAndReportsABadRecord()
         {
             string path = Path.GetTempFileName();
             WorkersXml xml = new WorkersXml(path);
@@ -65,21 +64,16 @@ namespace CydaNix.Tests
             Assert.Equal(Convert.ToBase64String(new byte[] { 6 }), biometrics.Element("LEFTTHUMB_TEMPLATE").Value);
             Assert.Equal("", biometrics.Element("PHOTOGRAPH").Value);
 
-            // A finger missing from the table stops the record where it is, without an error, and
-            // the file is still whole.
+            // A finger missing from the table is an error for the caller.
             Hashtable missing = Fingers(new byte[] { 4 }, "");
             missing.Remove("RIGHT_THUMB");
             xml = new WorkersXml(path);
             xml.BeginDocument();
-            xml.AddDemographicsData("TR-3", "Mr", "bello", "musa", "", "male", "3 mar 1970", "Married", "Nigerian", "Kano",
-                "Fagge", "Kano", "Elder", "No", "Kano 1", "0803", "Region 3", "Province 3", "P3", "2026-12-14", missing, missing, "");
+            Assert.Throws<NullReferenceException>(() => xml.AddDemographicsData("TR-3", "Mr", "bello", "musa", "", "male", "3 mar 1970",
+                "Married", "Nigerian", "Kano", "Fagge", "Kano", "Elder", "No", "Kano 1", "0803", "Region 3", "Province 3", "P3",
+                "2026-12-14", missing, missing, ""));
             xml.EndDocument();
-
-            root = XDocument.Load(path).Root;
             File.Delete(path);
-            Assert.Equal("BELLO", root.Element("DEMOGRAPHIC_DATA").Element("SURNAME").Value);
-            Assert.Equal(new[] { "LEFT_THUMB", "LEFT_MIDDLE", "LEFT_LITTLE", "RIGHT_THUMB" },
-                root.Element("BIOMETRIC_DATA").Elements().Select(e => e.Name.LocalName));
         }
     }
 }

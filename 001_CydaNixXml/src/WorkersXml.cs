@@ -68,13 +68,12 @@ using System.Text;
                  string Photo
             )
         {
-            // Any exception is caught and discarded. After a failure the caller gets no error, and
-            // the file holds whatever elements were written before it.
+            // Any exception goes on to the caller; the file then holds whatever elements were
+            // written before it.
             try
             {
                 // Every child is always written, and an empty string gives an empty element. A
-                // null name, gender or birth date throws on ToUpper and ends the method through
-                // the catch.
+                // null name, gender or birth date throws on ToUpper.
                 objXmlTextWriter.WriteStartElement("DEMOGRAPHIC_DATA");
                 objXmlTextWriter.WriteStartElement("TRCCG_CODE");
                 if (Trccgcode != string.Empty)
@@ -358,7 +357,7 @@ using System.Text;
             }
             catch
             {
-
+                throw;
             }
         }
     }

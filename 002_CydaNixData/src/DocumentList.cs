@@ -35,8 +35,9 @@ namespace CydaNix.Data
             set
             {
                 foreach( Document d in List )
-                    if( d.DocumentType == value.DocumentType )
-                        List[ index ] = value;
+                    if( d.DocumentType == value.DocumentType && d != List[ index ] )
+                        throw new Exception( "Duplicate Unique Identifier Found!" );
+                List[ index ] = value;
              }
         }
 

@@ -35,8 +35,9 @@ namespace CydaNix.Data
 			set
 			{
 				foreach( Lga l in List )
-					if( l.LgaID == value.LgaID )
-						List[ index ] = value;
+					if( l.LgaID == value.LgaID && l != List[ index ] )
+						throw new Exception( "Duplicate Unique Identifier Found!" );
+				List[ index ] = value;
 			}
 		}
 

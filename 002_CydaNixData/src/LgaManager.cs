@@ -22,11 +22,11 @@ namespace CydaNix.Data
 		public LgaList GetLgas( Guid StateID )
 		{			
         	using( SqlConnection con = new SqlConnection( _connectionString ) )
-			{
-					SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
+			using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
 						"GetLgas",
 						StateID
-						);		
+						) )
+			{
         			
 					LgaList lgaList = new LgaList();
 					
@@ -59,11 +59,11 @@ namespace CydaNix.Data
 		public Lga GetLga( Guid LgaID )
 		{			
         	using( SqlConnection con = new SqlConnection( _connectionString ) )
-			{
-					SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
+			using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
 						"GetLga",
 						LgaID
-					);		
+					) )
+			{
 					
 					// Returns null when no row matches. Only the first row is read.
 					if( sqlReader.HasRows )	

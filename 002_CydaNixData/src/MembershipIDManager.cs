@@ -25,11 +25,11 @@ namespace CydaNix.Data
 			SqlConnection con = new SqlConnection(_connectionString);
           
 		  	using(con)
-			{
-					SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
+			using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
 						"GetMembershipID",
 						MembershipID
-					);
+					) )
+			{
 					
 						DemographList demographList = new DemographList();
 

@@ -29,7 +29,7 @@ namespace CydaNix.Security
         {
             using (ICryptoTransform decryptor = CreateCipher(passPhrase, salt, hashAlgorithm, iterations, initVector, keySize, false))
             using (CryptoStream cryptoStream = new CryptoStream(new MemoryStream(cipher), decryptor, CryptoStreamMode.Read))
-            using (StreamReader reader = new StreamReader(cryptoStream, Encoding.ASCII))
+            using (StreamReader reader = new StreamReader(cryptoStream, Encoding.UTF8))
                 return reader.ReadToEnd();
         }
 

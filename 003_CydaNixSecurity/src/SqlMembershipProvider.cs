@@ -163,7 +163,7 @@ namespace CydaNix.Security
 
                 cmd.Parameters.Add ( new SqlParameter ( "@PasswordAnswer", PasswordAnswer ) );
                 cmd.Parameters.Add ( new SqlParameter ( "@PasswordQuestion", PasswordQuestion ) );
-                cmd.Parameters.Add ( new SqlParameter ( "@IsApproved", ( ConfigDataStore.ConfigStorage.ApprovalStatusDefault )  ) );
+                cmd.Parameters.Add ( new SqlParameter ( "@IsApproved", isApproved ) );
 
                 SqlParameter p = new SqlParameter ( );
                 p.ParameterName = "@CreateDate";
@@ -197,7 +197,7 @@ namespace CydaNix.Security
                 if ( ( int ) cmd.Parameters["@ReturnValue"].Value == 0 )
                 {
                     MembershipUser user = new MembershipUser ( ProviderName, UserName, PasswordQuestion, "",
-                                                               ConfigDataStore.ConfigStorage.ApprovalStatusDefault, ConfigDataStore.ConfigStorage.LockOutStatusDefault,
+                                                               isApproved, ConfigDataStore.ConfigStorage.LockOutStatusDefault,
                                                                DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now,
                                                                DateTime.Now, this, Email );
                     status = MembershipCreateStatus.Success;
@@ -222,7 +222,7 @@ namespace CydaNix.Security
         // the byte forms carry no salt, so the key comes from the pass phrase alone
         public override byte[] DecryptPassword ( byte[] encodedPassword )
         {
-            return Encoding.ASCII.GetBytes ( Cryosis.DecryptToString ( encodedPassword, _passPhrase, "", _hashAlgorithm,
+            return Encoding.UTF8.GetBytes ( Cryosis.DecryptToString ( encodedPassword, _passPhrase, "", _hashAlgorithm,
                                                                         2, _initializationVector, _encryptionKeySize ) );
         }    // DecryptPassword
 
@@ -257,7 +257,7 @@ namespace CydaNix.Security
 
         public override string EncryptPassword ( string password, string passwordSalt )
         {
-            byte[] pass = Encoding.ASCII.GetBytes ( password );
+            byte[] pass = Encoding.UTF8.GetBytes ( password );
             return Convert.ToBase64String ( Cryosis.Encrypt ( pass, _passPhrase, passwordSalt, _hashAlgorithm,
                                             2, _initializationVector, _encryptionKeySize ) );
         }
@@ -303,10 +303,10 @@ namespace CydaNix.Security
 
                 while ( reader.Read ( ) )
                 {
-                    MembershipUser user = new MembershipUser ( ProviderName, ( string ) reader["UserName"], ( string ) reader["PasswordQuestion"],
-                                                               ( string ) reader["Comments"], ( bool ) reader["IsApproved"], ( bool ) reader["IsLockedOut"],
+                    MembershipUser user = new MembershipUser ( ProviderName, ( string ) reader["UserName"], reader["PasswordQuestion"] == System.DBNull.Value ? "" : ( string ) reader["PasswordQuestion"],
+                                                               reader["Comments"] == System.DBNull.Value ? "" : ( string ) reader["Comments"], ( bool ) reader["IsApproved"], ( bool ) reader["IsLockedOut"],
                                                                ( DateTime ) reader["CreateDate"], ( DateTime ) reader["LastLoginDate"], ( DateTime ) reader["LastActivityDate"],
-                                                               ( DateTime ) reader["LastPasswordChangeDate"], ( DateTime ) reader["LastLockoutDate"], this, ( string ) reader["Email"] );
+                                                               ( DateTime ) reader["LastPasswordChangeDate"], ( DateTime ) reader["LastLockoutDate"], this, reader["Email"] == System.DBNull.Value ? "" : ( string ) reader["Email"] );
                     collection.Add ( user );
 
                 }    // while
@@ -341,11 +341,11 @@ namespace CydaNix.Security
 
                 while ( reader.Read ( ) )
                 {
-                    MembershipUser user = new MembershipUser ( ProviderName, ( string ) reader["UserName"], ( string ) reader["PasswordQuestion"],
-                                                               ( string ) reader["Comments"], ( bool ) reader["IsApproved"], ( bool ) reader["IsLockedOut"],
+                    MembershipUser user = new MembershipUser ( ProviderName, ( string ) reader["UserName"], reader["PasswordQuestion"] == System.DBNull.Value ? "" : ( string ) reader["PasswordQuestion"],
+                                                               reader["Comments"] == System.DBNull.Value ? "" : ( string ) reader["Comments"], ( bool ) reader["IsApproved"], ( bool ) reader["IsLockedOut"],
                                                                ( DateTime ) reader["CreateDate"], ( DateTime ) reader["LastLoginDate"],
                                                                ( DateTime ) reader["LastActivityDate"],
-                                                               ( DateTime ) reader["LastPasswordChangeDate"], ( DateTime ) reader["LastLockoutDate"], this, ( string ) reader["Email"] );
+                                                               ( DateTime ) reader["LastPasswordChangeDate"], ( DateTime ) reader["LastLockoutDate"], this, reader["Email"] == System.DBNull.Value ? "" : ( string ) reader["Email"] );
                     collection.Add ( user );
 
                 }    // while
@@ -380,11 +380,11 @@ namespace CydaNix.Security
 
                 while ( reader.Read ( ) )
                 {
-                    MembershipUser user = new MembershipUser ( ProviderName, ( string ) reader["UserName"], ( string ) reader["PasswordQuestion"],
+                    MembershipUser user = new MembershipUser ( ProviderName, ( string ) reader["UserName"], reader["PasswordQuestion"] == System.DBNull.Value ? "" : ( string ) reader["PasswordQuestion"],
                                                                "", ( bool ) reader["IsApproved"], ( bool ) reader["IsLockedOut"],
                                                                ( DateTime ) reader["CreateDate"], ( DateTime ) reader["LastLoginDate"],
                                                                ( DateTime ) reader["LastActivityDate"],
-                                                               ( DateTime ) reader["LastPasswordChangeDate"], ( DateTime ) reader["LastLockoutDate"], this, ( string ) reader["Email"] );
+                                                               ( DateTime ) reader["LastPasswordChangeDate"], ( DateTime ) reader["LastLockoutDate"], this, reader["Email"] == System.DBNull.Value ? "" : ( string ) reader["Email"] );
                     collection.Add ( user );
 
                 }    // while
@@ -445,7 +445,7 @@ namespace CydaNix.Security
                 cnn.Open ( );
                 SqlDataReader reader = cmd.ExecuteReader ( );
 
-                reader.Read ( );
+                if ( !reader.Read ( ) ) return null;
                 string pass = ( string ) reader[0];
                 int passwordFormat = ( int ) reader[1];
                 string passwordSalt = ( string ) reader[2];
@@ -466,6 +466,9 @@ namespace CydaNix.Security
 
         public override string GetPassword ( string UserName, string Answer )
         {
+            if ( !_enablePasswordRetrieval )
+                throw new NotSupportedException ( "Password retrieval is not enabled." );
+
             using ( SqlConnection cnn = new SqlConnection ( connectionString ) )
             using ( SqlCommand cmd = new SqlCommand ( "GetPassword", cnn ) )
             {
@@ -485,7 +488,7 @@ namespace CydaNix.Security
                 cnn.Open ( );
                 SqlDataReader reader = cmd.ExecuteReader ( );
 
-                reader.Read ( );
+                if ( !reader.Read ( ) ) return null;
                 string pass = ( string ) reader[0];
                 int passwordFormat = ( int ) reader[1];
                 string passwordSalt = ( string ) reader[2];
@@ -595,6 +598,9 @@ namespace CydaNix.Security
 
         public override string ResetPassword ( string UserName, string Answer )
         {
+            if ( !_enablePasswordReset )
+                throw new NotSupportedException ( "Password reset is not enabled." );
+
             using ( SqlConnection connection =
             new SqlConnection ( connectionString ) )
             using ( SqlCommand cmd =
@@ -740,7 +746,8 @@ namespace CydaNix.Security
                 cmd.Parameters.Add ( new SqlParameter ( "@UserName", UserName ) );
                 cmd.Parameters.Add ( new SqlParameter ( "@ApplicationName", ApplicationName ) );
 
-                if ( tempPassword == Password )
+                // only a password that could be decrypted is compared
+                if ( passwordformat == 2 && tempPassword == Password )
                 {
                     cmd.Parameters.Add ( new SqlParameter ( "@IsPasswordCorrect", true ) );
                     verified = true;
@@ -768,7 +775,7 @@ namespace CydaNix.Security
 
                 // get the ret val from the command
                 int retVal = ( int ) cmd.Parameters["@ReturnValue"].Value;
-                if ( retVal == 0 )
+                if ( retVal == 0 && verified )
                 {
                     // data is valid - create service ticket for authenticated user
                     FormsSecurity.FormAuthenticationTicket = new FormAuthenticationTicket ( UserName, true, 60 );

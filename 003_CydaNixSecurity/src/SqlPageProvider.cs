@@ -64,9 +64,9 @@ namespace CydaNix.Security
                     cmd.Parameters.Add(new SqlParameter("@PagesNames", PageName));
                     cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleName));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
-                    // The time comes from the clock of the machine running this code, not from the
+                    // The UTC time comes from the clock of the machine running this code, not from the
                     // database server.
-                    cmd.Parameters.Add(new SqlParameter("@CurrentTimeUtc", DateTime.Now));
+                    cmd.Parameters.Add(new SqlParameter("@CurrentTimeUtc", DateTime.UtcNow));
                     // The connection is opened only after all parameters are built, so it stays
                     // open just for the execute.
                     conn.Open();
@@ -102,6 +102,8 @@ namespace CydaNix.Security
         /// <returns>Bool - if the page was successfully deleted.</returns>
         public override bool DeletePage(String PageName, bool throwOnPopulatedPage)
         {
+            if (throwOnPopulatedPage && GetRolesForPage(PageName).Length > 0)
+                throw new InvalidOperationException("The page is still in roles.");
             using (SqlConnection conn = new SqlConnection(connectionString))
             {
                 using (SqlCommand cmd = new SqlCommand("DeletePage", conn))

@@ -62,8 +62,8 @@ namespace CydaNix.Security
                     cmd.Parameters.Add(new SqlParameter("@UserNames", UserName));
                     cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleName));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
-                    // The time is taken from the clock of the machine running this code.
-                    cmd.Parameters.Add(new SqlParameter("@CurrentTimeUtc", DateTime.Now));
+                    // The UTC time, taken from the clock of the machine running this code.
+                    cmd.Parameters.Add(new SqlParameter("@CurrentTimeUtc", DateTime.UtcNow));
                     conn.Open();
                     cmd.ExecuteNonQuery();
                 }
@@ -99,6 +99,8 @@ namespace CydaNix.Security
         /// <returns>Bool - if the role was successfully deleted.</returns>
         public override bool DeleteRole(String RoleName, bool throwOnPopulatedRole)
         {
+            if (throwOnPopulatedRole && GetUsersInRole(RoleName).Length > 0)
+                throw new InvalidOperationException("The role still has users.");
             using (SqlConnection conn = new SqlConnection(connectionString))
             {
                 using (SqlCommand cmd = new SqlCommand("DeleteRole", conn))

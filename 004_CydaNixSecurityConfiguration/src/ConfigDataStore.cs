@@ -169,9 +169,11 @@ namespace CydaNix.Security.Configuration
 
                 IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForDomain();
 
-                IsolatedStorageFileStream isfs = new IsolatedStorageFileStream(DATA_STORE_NAME, FileMode.Create, FileAccess.Write, isoFile);
-                isfs.Write(buf, 0, buf.Length);
-                isfs.Close();
+                using (IsolatedStorageFileStream isfs = new IsolatedStorageFileStream(DATA_STORE_NAME, FileMode.Create, FileAccess.Write, isoFile))
+                {
+                    isfs.Write(buf, 0, buf.Length);
+                    isfs.Close();
+                }
             }
 
             catch (Exception)

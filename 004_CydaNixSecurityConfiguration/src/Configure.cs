@@ -181,6 +181,14 @@ namespace CydaNix.Security.Configuration
 				this.rdoMixed.Checked = true;
 			else
 				this.rdoWindows.Checked = true;
+
+			// Stored format codes: 0 clear text, 1 hashed, 2 encrypted.
+			if(configStore.PasswordFormatDefault == 0)
+				this.rdoClear.Checked = true;
+			else if(configStore.PasswordFormatDefault == 1)
+				this.rdoHashed.Checked = true;
+			else
+				this.rdoEncrypted.Checked = true;
 		}
 		#endregion //Public Methods
 
@@ -242,7 +250,8 @@ namespace CydaNix.Security.Configuration
 			if(txtApplicationName.Text == string.Empty || 
 				txtPassphrase.Text == string.Empty || 
 				txtIV.Text == string.Empty || 
-				txtPassphrase.Text == string.Empty || 
+				txtServiceUser.Text == string.Empty || 
+				txtServicePassword.Text == string.Empty || 
 				txtOriginatingCenter.Text == string.Empty || 
 				txtLoadingCenter.Text == string.Empty ||
 				txtSavePath.Text == string.Empty || 
