@@ -28,7 +28,7 @@ CREATE USER 'cydanix'@'127.0.0.1' IDENTIFIED BY 'cydanix';
 CREATE USER 'windows'@'127.0.0.1' IDENTIFIED BY '$windows_password';
 GRANT ALL ON Enrollment.* TO 'cydanix'@'127.0.0.1', 'windows'@'127.0.0.1';
 SQL
-for schema in "$root"/003_CydaNixSecurity/sql/*.sql "$root"/002_CydaNixData/sql/*.sql; do
+for schema in "$root"/CydaNix.Security/sql/*.sql "$root"/CydaNix.Data/sql/*.sql; do
   sql Enrollment < "$schema"
 done
 
