@@ -335,38 +335,27 @@ namespace CydaNix.Xml
             }
             objXmlTextWriter.WriteEndElement();
 
-            // These locals only hold the cast result before it is encoded.
-            byte[] LEFT_THUMB;
-            byte[] LEFT_MIDDLE;
-            byte[] LEFT_LITTLE;
-            byte[] RIGHT_THUMB;
-            byte[] RIGHT_MIDDLE;
-            byte[] RIGHT_LITTLE;
-            
             objXmlTextWriter.WriteStartElement("LEFT_THUMB");
             // An empty string marks a finger with no image. For any other value, ToString is not
             // empty, because a byte array gives its type name. The value must therefore be a
             // byte[], or the cast below throws InvalidCastException.
             if (Fingers["LEFT_THUMB"].ToString() != string.Empty)
             {
-                LEFT_THUMB = (byte[])Fingers["LEFT_THUMB"];
                 // Base64 turns every 3 bytes into 4 characters. For example, a 300-byte image
                 // becomes 400 characters of element text.
-                objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_THUMB));
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["LEFT_THUMB"]));
             }
             objXmlTextWriter.WriteEndElement();
             objXmlTextWriter.WriteStartElement("LEFT_MIDDLE");
             if (Fingers["LEFT_MIDDLE"].ToString() != string.Empty)
             {
-                LEFT_MIDDLE = (byte[])Fingers["LEFT_MIDDLE"];
-                objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_MIDDLE));
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["LEFT_MIDDLE"]));
             }
             objXmlTextWriter.WriteEndElement();
             objXmlTextWriter.WriteStartElement("LEFT_LITTLE");
             if (Fingers["LEFT_LITTLE"].ToString() != string.Empty)
             {
-                LEFT_LITTLE = (byte[])Fingers["LEFT_LITTLE"];
-                objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_LITTLE));
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["LEFT_LITTLE"]));
             }
             objXmlTextWriter.WriteEndElement();
 
@@ -374,22 +363,19 @@ namespace CydaNix.Xml
             objXmlTextWriter.WriteStartElement("RIGHT_THUMB");
             if (Fingers["RIGHT_THUMB"].ToString() != string.Empty)
             {
-                RIGHT_THUMB = (byte[])Fingers["RIGHT_THUMB"];
-                objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_THUMB));
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["RIGHT_THUMB"]));
             }
             objXmlTextWriter.WriteEndElement();
             objXmlTextWriter.WriteStartElement("RIGHT_MIDDLE");
             if (Fingers["RIGHT_MIDDLE"].ToString() != string.Empty)
             {
-                RIGHT_MIDDLE = (byte[])Fingers["RIGHT_MIDDLE"];
-                objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_MIDDLE));
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["RIGHT_MIDDLE"]));
             }
             objXmlTextWriter.WriteEndElement();
             objXmlTextWriter.WriteStartElement("RIGHT_LITTLE");
             if (Fingers["RIGHT_LITTLE"].ToString() != string.Empty)
             {
-                RIGHT_LITTLE = (byte[])Fingers["RIGHT_LITTLE"];
-                objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_LITTLE));
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["RIGHT_LITTLE"]));
             }
             objXmlTextWriter.WriteEndElement();
 

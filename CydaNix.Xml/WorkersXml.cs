@@ -70,295 +70,267 @@ using System.Text;
         {
             // Any exception goes on to the caller; the file then holds whatever elements were
             // written before it.
-            try
+            // Every child is always written, and an empty string gives an empty element. A
+            // null name, gender or birth date throws on ToUpper.
+            objXmlTextWriter.WriteStartElement("DEMOGRAPHIC_DATA");
+            objXmlTextWriter.WriteStartElement("TRCCG_CODE");
+            if (Trccgcode != string.Empty)
             {
-                // Every child is always written, and an empty string gives an empty element. A
-                // null name, gender or birth date throws on ToUpper.
-                objXmlTextWriter.WriteStartElement("DEMOGRAPHIC_DATA");
-                objXmlTextWriter.WriteStartElement("TRCCG_CODE");
-                if (Trccgcode != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Trccgcode);
-                }
-                objXmlTextWriter.WriteEndElement();
+                objXmlTextWriter.WriteString(Trccgcode);
+            }
+            objXmlTextWriter.WriteEndElement();
 
 
-                objXmlTextWriter.WriteStartElement("TITLE");
-                if (Title != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Title);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("TITLE");
+            if (Title != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Title);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-               
-                objXmlTextWriter.WriteStartElement("SURNAME");
-                if (Surname != string.Empty)
-                {
-                    // The name fields are upper-cased with the current culture, the same as in
-                    // DataXml.
-                    objXmlTextWriter.WriteString(Surname.ToUpper());
-                }
-                objXmlTextWriter.WriteEndElement();
+           
+            objXmlTextWriter.WriteStartElement("SURNAME");
+            if (Surname != string.Empty)
+            {
+                // The name fields are upper-cased with the current culture, the same as in
+                // DataXml.
+                objXmlTextWriter.WriteString(Surname.ToUpper());
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("FIRSTNAME");
-                if (FirstName != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(FirstName.ToUpper());
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("FIRSTNAME");
+            if (FirstName != string.Empty)
+            {
+                objXmlTextWriter.WriteString(FirstName.ToUpper());
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("MIDDLENAME");
-                if (MiddleName != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(MiddleName.ToUpper());
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("MIDDLENAME");
+            if (MiddleName != string.Empty)
+            {
+                objXmlTextWriter.WriteString(MiddleName.ToUpper());
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("GENDER");
-                if (Gender != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Gender.ToUpper());
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("GENDER");
+            if (Gender != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Gender.ToUpper());
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("BIRTHDATE");
-                if (BirthDate != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(BirthDate.ToUpper());
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("BIRTHDATE");
+            if (BirthDate != string.Empty)
+            {
+                objXmlTextWriter.WriteString(BirthDate.ToUpper());
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("MARITALSTATUS");
-                if (MaritalStatus != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(MaritalStatus);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("MARITALSTATUS");
+            if (MaritalStatus != string.Empty)
+            {
+                objXmlTextWriter.WriteString(MaritalStatus);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("NATIONALITY");
-                if (Nationality != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Nationality);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("NATIONALITY");
+            if (Nationality != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Nationality);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("STATE");
-                if (State != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(State);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("STATE");
+            if (State != string.Empty)
+            {
+                objXmlTextWriter.WriteString(State);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("LGA");
-                if (Lga != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Lga);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("LGA");
+            if (Lga != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Lga);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                // This element name and a few others below are mixed case. Readers must match them
-                // exactly.
-                objXmlTextWriter.WriteStartElement("HomeTown");
-                if (HomeTown != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(HomeTown);
-                }
-                objXmlTextWriter.WriteEndElement();
+            // This element name and a few others below are mixed case. Readers must match them
+            // exactly.
+            objXmlTextWriter.WriteStartElement("HomeTown");
+            if (HomeTown != string.Empty)
+            {
+                objXmlTextWriter.WriteString(HomeTown);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("Designation");
-                if (Designation != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Designation);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("Designation");
+            if (Designation != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Designation);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("ORDAINED");
-                if (Ordained != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Ordained);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("ORDAINED");
+            if (Ordained != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Ordained);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("PROVINCE");
-                if (Province != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Province);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("PROVINCE");
+            if (Province != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Province);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("PHONENUMBER");
-                if (PhoneNo != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(PhoneNo);
-                }
-                objXmlTextWriter.WriteEndElement();
-
-
-                objXmlTextWriter.WriteStartElement("REGIONNAME");
-                if (RegionName != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(RegionName);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("PHONENUMBER");
+            if (PhoneNo != string.Empty)
+            {
+                objXmlTextWriter.WriteString(PhoneNo);
+            }
+            objXmlTextWriter.WriteEndElement();
 
 
-                objXmlTextWriter.WriteStartElement("PROVINCENAME");
-                if (ProvinceName != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(ProvinceName);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("REGIONNAME");
+            if (RegionName != string.Empty)
+            {
+                objXmlTextWriter.WriteString(RegionName);
+            }
+            objXmlTextWriter.WriteEndElement();
 
 
-                objXmlTextWriter.WriteStartElement("PROVINCECODE");
-                if (ProvinceCode != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(ProvinceCode);
-                }
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("PROVINCENAME");
+            if (ProvinceName != string.Empty)
+            {
+                objXmlTextWriter.WriteString(ProvinceName);
+            }
+            objXmlTextWriter.WriteEndElement();
 
-                objXmlTextWriter.WriteStartElement("EnrolmentDate");
-                if (EnrolmentDate != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(EnrolmentDate);
-                }
-                objXmlTextWriter.WriteEndElement();
 
-                // Closes DEMOGRAPHIC_DATA. BIOMETRIC_DATA opens next as its sibling under the
-                // root.
-                objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("PROVINCECODE");
+            if (ProvinceCode != string.Empty)
+            {
+                objXmlTextWriter.WriteString(ProvinceCode);
+            }
+            objXmlTextWriter.WriteEndElement();
+
+            objXmlTextWriter.WriteStartElement("EnrolmentDate");
+            if (EnrolmentDate != string.Empty)
+            {
+                objXmlTextWriter.WriteString(EnrolmentDate);
+            }
+            objXmlTextWriter.WriteEndElement();
+
+            // Closes DEMOGRAPHIC_DATA. BIOMETRIC_DATA opens next as its sibling under the
+            // root.
+            objXmlTextWriter.WriteEndElement();
 
 // biometric data
-                objXmlTextWriter.WriteStartElement("BIOMETRIC_DATA");
-               
-                // These locals are reused for both images and templates. Each is used only
-                // immediately after its own cast.
-                byte[] LEFT_THUMB;
-                byte[] LEFT_MIDDLE;
-                byte[] LEFT_LITTLE;
-                byte[] RIGHT_THUMB;
-                byte[] RIGHT_MIDDLE;
-                byte[] RIGHT_LITTLE;
+            objXmlTextWriter.WriteStartElement("BIOMETRIC_DATA");
 
-                objXmlTextWriter.WriteStartElement("LEFT_THUMB");
-                // Both Hashtables need all six finger keys. A missing key gives null, and ToString
-                // then throws, which the catch swallows, leaving the record cut short. A value
-                // that is not an empty string must be a byte[].
-                if (Fingers["LEFT_THUMB"].ToString() != string.Empty)
-                {
-                    LEFT_THUMB = (byte[])Fingers["LEFT_THUMB"];
-                    // Base64 turns each 3 bytes into 4 characters. For example, a 600-byte image
-                    // becomes 800 characters.
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_THUMB));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("LEFT_MIDDLE");
-                if (Fingers["LEFT_MIDDLE"].ToString() != string.Empty)
-                {
-                    LEFT_MIDDLE = (byte[])Fingers["LEFT_MIDDLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_MIDDLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("LEFT_LITTLE");
-                if (Fingers["LEFT_LITTLE"].ToString() != string.Empty)
-                {
-                    LEFT_LITTLE = (byte[])Fingers["LEFT_LITTLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_LITTLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-
-
-                objXmlTextWriter.WriteStartElement("RIGHT_THUMB");
-                if (Fingers["RIGHT_THUMB"].ToString() != string.Empty)
-                {
-                    RIGHT_THUMB = (byte[])Fingers["RIGHT_THUMB"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_THUMB));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("RIGHT_MIDDLE");
-                if (Fingers["RIGHT_MIDDLE"].ToString() != string.Empty)
-                {
-                    RIGHT_MIDDLE = (byte[])Fingers["RIGHT_MIDDLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_MIDDLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("RIGHT_LITTLE");
-                if (Fingers["RIGHT_LITTLE"].ToString() != string.Empty)
-                {
-                    RIGHT_LITTLE = (byte[])Fingers["RIGHT_LITTLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_LITTLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-
-
-                //Finger Templates
-                objXmlTextWriter.WriteStartElement("LEFTTHUMB_TEMPLATE");
-                // Templates come from the second Hashtable under the same keys as the images. The
-                // element names use a different spelling from the image names, such as
-                // LEFTTHUMB_TEMPLATE.
-                if (FingerTemplate["LEFT_THUMB"].ToString() != string.Empty)
-                {
-                    LEFT_THUMB = (byte[])FingerTemplate["LEFT_THUMB"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_THUMB));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("LEFTMIDDLE_TEMPLATE");
-                if (FingerTemplate["LEFT_MIDDLE"].ToString() != string.Empty)
-                {
-                    LEFT_MIDDLE = (byte[])FingerTemplate["LEFT_MIDDLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_MIDDLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("LEFTLITTLE_TEMPLATE");
-                if (FingerTemplate["LEFT_LITTLE"].ToString() != string.Empty)
-                {
-                    LEFT_LITTLE = (byte[])FingerTemplate["LEFT_LITTLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(LEFT_LITTLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-
-
-                objXmlTextWriter.WriteStartElement("RIGHTTHUMB_TEMPLATE");
-                if (FingerTemplate["RIGHT_THUMB"].ToString() != string.Empty)
-                {
-                    RIGHT_THUMB = (byte[])FingerTemplate["RIGHT_THUMB"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_THUMB));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("RIGHTMIDDLE_TEMPLATE");
-                if (FingerTemplate["RIGHT_MIDDLE"].ToString() != string.Empty)
-                {
-                    RIGHT_MIDDLE = (byte[])FingerTemplate["RIGHT_MIDDLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_MIDDLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-                objXmlTextWriter.WriteStartElement("RIGHTLITTLE_TEMPLATE");
-                if (FingerTemplate["RIGHT_LITTLE"].ToString() != string.Empty)
-                {
-                    RIGHT_LITTLE = (byte[])FingerTemplate["RIGHT_LITTLE"];
-                    objXmlTextWriter.WriteString(System.Convert.ToBase64String(RIGHT_LITTLE));
-                }
-                objXmlTextWriter.WriteEndElement();
-
-
-
-                objXmlTextWriter.WriteStartElement("PHOTOGRAPH");
-                // The photograph is written as given, with no further encoding.
-                if (Photo != string.Empty)
-                {
-                    objXmlTextWriter.WriteString(Photo);
-                }
-                objXmlTextWriter.WriteEndElement();
-                // Closes BIOMETRIC_DATA.
-                objXmlTextWriter.WriteEndElement();
-                // Closes the ENROLLMENT_DATA root opened by BeginDocument. After this, EndDocument
-                // has no element left to close.
-                objXmlTextWriter.WriteEndElement();
-            }
-            catch
+            objXmlTextWriter.WriteStartElement("LEFT_THUMB");
+            // Both Hashtables need all six finger keys. A missing key gives null, and ToString
+            // then throws, leaving the record cut short. A value that is not an empty string
+            // must be a byte[].
+            if (Fingers["LEFT_THUMB"].ToString() != string.Empty)
             {
-                throw;
+                // Base64 turns each 3 bytes into 4 characters. For example, a 600-byte image
+                // becomes 800 characters.
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["LEFT_THUMB"]));
             }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("LEFT_MIDDLE");
+            if (Fingers["LEFT_MIDDLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["LEFT_MIDDLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("LEFT_LITTLE");
+            if (Fingers["LEFT_LITTLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["LEFT_LITTLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+
+
+            objXmlTextWriter.WriteStartElement("RIGHT_THUMB");
+            if (Fingers["RIGHT_THUMB"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["RIGHT_THUMB"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("RIGHT_MIDDLE");
+            if (Fingers["RIGHT_MIDDLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["RIGHT_MIDDLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("RIGHT_LITTLE");
+            if (Fingers["RIGHT_LITTLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])Fingers["RIGHT_LITTLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+
+
+            //Finger Templates
+            objXmlTextWriter.WriteStartElement("LEFTTHUMB_TEMPLATE");
+            // Templates come from the second Hashtable under the same keys as the images. The
+            // element names use a different spelling from the image names, such as
+            // LEFTTHUMB_TEMPLATE.
+            if (FingerTemplate["LEFT_THUMB"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])FingerTemplate["LEFT_THUMB"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("LEFTMIDDLE_TEMPLATE");
+            if (FingerTemplate["LEFT_MIDDLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])FingerTemplate["LEFT_MIDDLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("LEFTLITTLE_TEMPLATE");
+            if (FingerTemplate["LEFT_LITTLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])FingerTemplate["LEFT_LITTLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+
+
+            objXmlTextWriter.WriteStartElement("RIGHTTHUMB_TEMPLATE");
+            if (FingerTemplate["RIGHT_THUMB"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])FingerTemplate["RIGHT_THUMB"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("RIGHTMIDDLE_TEMPLATE");
+            if (FingerTemplate["RIGHT_MIDDLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])FingerTemplate["RIGHT_MIDDLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+            objXmlTextWriter.WriteStartElement("RIGHTLITTLE_TEMPLATE");
+            if (FingerTemplate["RIGHT_LITTLE"].ToString() != string.Empty)
+            {
+                objXmlTextWriter.WriteString(System.Convert.ToBase64String((byte[])FingerTemplate["RIGHT_LITTLE"]));
+            }
+            objXmlTextWriter.WriteEndElement();
+
+
+
+            objXmlTextWriter.WriteStartElement("PHOTOGRAPH");
+            // The photograph is written as given, with no further encoding.
+            if (Photo != string.Empty)
+            {
+                objXmlTextWriter.WriteString(Photo);
+            }
+            objXmlTextWriter.WriteEndElement();
+            // Closes BIOMETRIC_DATA.
+            objXmlTextWriter.WriteEndElement();
+            // Closes the ENROLLMENT_DATA root opened by BeginDocument. After this, EndDocument
+            // has no element left to close.
+            objXmlTextWriter.WriteEndElement();
         }
     }
 }
