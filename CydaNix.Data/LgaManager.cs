@@ -21,8 +21,7 @@ namespace CydaNix.Data
 		/// </summary>
 		public LgaList GetLgas( Guid StateID )
 		{			
-        	using( SqlConnection con = new SqlConnection( _connectionString ) )
-			using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
+        	using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
 						"GetLgas",
 						StateID
 						) )
@@ -58,8 +57,7 @@ namespace CydaNix.Data
 
 		public Lga GetLga( Guid LgaID )
 		{			
-        	using( SqlConnection con = new SqlConnection( _connectionString ) )
-			using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
+        	using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
 						"GetLga",
 						LgaID
 					) )
@@ -119,7 +117,7 @@ namespace CydaNix.Data
                                                         LgaID
                                                         );
                 // Only 0 counts as removed. -1 or any other result gives false.
-                return ( (res == 0) ? true : false);
+                return res == 0;
             }
         }
 

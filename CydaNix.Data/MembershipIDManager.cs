@@ -22,16 +22,11 @@ namespace CydaNix.Data
 	  /// </summary>
 	  public MembID GetMembID ( string MembershipID )
         {
-			SqlConnection con = new SqlConnection(_connectionString);
-          
-		  	using(con)
 			using( SqlDataReader sqlReader = iSqlCommand.ExecuteReader( _connectionString,
 						"GetMembershipID",
 						MembershipID
 					) )
 			{
-					
-						DemographList demographList = new DemographList();
 
 						if(sqlReader.HasRows)	
 						{

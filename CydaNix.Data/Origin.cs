@@ -5,16 +5,16 @@ namespace CydaNix.Data
 		private string _relation;
 		private string _originPlace;
 		/// <summary>
-		/// Holds a whole Lga despite the name. LgaName, StateCode and LgaCode read through it and
-		/// throw NullReferenceException while it is null.
+		/// Returned by LgaID, which holds a whole Lga despite its name. LgaName, StateCode and
+		/// LgaCode read through it and throw NullReferenceException while it is null.
 		/// </summary>
-		private Lga    _lgaId;
+		private Lga    _lga;
 		
 		public Origin( string relation, string originPlace, Lga lgaID )
         {
             _relation     = relation;
             _originPlace  = originPlace;
-            _lgaId        = lgaID;
+            _lga          = lgaID;
 		}
 
 		public string Relationship
@@ -45,11 +45,11 @@ namespace CydaNix.Data
 		{
 			get 
 			{
-				return _lgaId;
+				return _lga;
 			}
 			set 
 			{
-				_lgaId = value;
+				_lga = value;
 			}
 		}
 		
@@ -57,7 +57,7 @@ namespace CydaNix.Data
 		{
 			get 
 			{ 
-				return _lgaId.LgaName;  
+				return _lga.LgaName;  
 			}
 		}
 		
@@ -66,7 +66,7 @@ namespace CydaNix.Data
 		{
 			get		
 			{
-				return _lgaId.StateCode; 
+				return _lga.StateCode; 
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace CydaNix.Data
 		{
 			get		
 			{ 
-				return _lgaId.LgaCode; 
+				return _lga.LgaCode; 
 			}
 		}
 
