@@ -178,7 +178,7 @@ namespace CydaNix.Security
                 cmd.Parameters.Add ( p );
 
                 cmd.Parameters.Add ( new SqlParameter ( "@UniqueEmail", _requiresUniqueEmail ) );
-                cmd.Parameters.Add ( new SqlParameter ( "@PasswordFormat", 2 ) );
+                cmd.Parameters.Add ( new SqlParameter ( "@PasswordFormat", ( int ) MembershipPasswordFormat.Encrypted ) );
 
                 SqlParameter p1 = new SqlParameter ( );
                 p1.ParameterName = "@UserId";
@@ -455,7 +455,7 @@ namespace CydaNix.Security
 
                 if ( retVal == 0 )
                 {
-                    if ( passwordFormat == 2 )
+                    if ( passwordFormat == ( int ) MembershipPasswordFormat.Encrypted )
                     {
                         return (  DecryptPassword ( pass, passwordSalt ) );
                     }
@@ -498,7 +498,7 @@ namespace CydaNix.Security
 
                 if ( retVal == 0 )
                 {
-                    if ( passwordFormat == 2 )
+                    if ( passwordFormat == ( int ) MembershipPasswordFormat.Encrypted )
                     {
                         return ( DecryptPassword ( pass, passwordSalt ) );
                     }
@@ -565,7 +565,6 @@ namespace CydaNix.Security
                 cmd.Parameters.Add ( p );
 
                 connection.Open ( );
-                user = "";
                 SqlDataReader reader = cmd.ExecuteReader ( );
 
                 if ( reader.Read ( ) )
@@ -728,8 +727,8 @@ namespace CydaNix.Security
                 if ( retVal > 0 ) return false;
             } // using
 
-            // decrypt the password if passwordFormat is 2 (encrypted)
-            if ( passwordformat == 2 )
+            // decrypt the password if passwordFormat is Encrypted
+            if ( passwordformat == ( int ) MembershipPasswordFormat.Encrypted )
             {
                 // decrypt the password using the salt
                 tempPassword = DecryptPassword ( password, passwordSalt );
@@ -747,7 +746,7 @@ namespace CydaNix.Security
                 cmd.Parameters.Add ( new SqlParameter ( "@ApplicationName", ApplicationName ) );
 
                 // only a password that could be decrypted is compared
-                if ( passwordformat == 2 && tempPassword == Password )
+                if ( passwordformat == ( int ) MembershipPasswordFormat.Encrypted && tempPassword == Password )
                 {
                     cmd.Parameters.Add ( new SqlParameter ( "@IsPasswordCorrect", true ) );
                     verified = true;

@@ -59,10 +59,10 @@ namespace CydaNix.Security
                     // again. A name that itself contains a comma would therefore arrive as two
                     // names. A null element becomes an empty entry, while a null array makes
                     // string.Join throw ArgumentNullException.
-                    string PageName = string.Join(",", PagesToAdd);
-                    string RoleName = string.Join(",", Roles);
-                    cmd.Parameters.Add(new SqlParameter("@PagesNames", PageName));
-                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleName));
+                    string PageNames = string.Join(",", PagesToAdd);
+                    string RoleNames = string.Join(",", Roles);
+                    cmd.Parameters.Add(new SqlParameter("@PagesNames", PageNames));
+                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleNames));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     // The UTC time comes from the clock of the machine running this code, not from the
                     // database server.
@@ -123,34 +123,33 @@ namespace CydaNix.Security
         /// <summary>
         /// Finds the Pages belonging to specified role in the database.
         /// </summary>
-        /// <param name="PageName">The name of the role.</param>
+        /// <param name="RoleName">The name of the role.</param>
         /// <returns>String - The Pages belonging to the role.</returns>
-        public override String[] FindPagesInRole(String PageName)
+        public override String[] FindPagesInRole(String RoleName)
         {
             using (SqlConnection conn = new SqlConnection(connectionString))
             {
                 using (SqlCommand cmd = new SqlCommand("FindPagesInRole", conn))
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.Parameters.Add(new SqlParameter("@PageName", PageName));
+                    cmd.Parameters.Add(new SqlParameter("@PageName", RoleName));
                     // The LIKE pattern that matches every name, so all the pages of the role come back.
                     cmd.Parameters.Add(new SqlParameter("@PageNameToMatch", "%"));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     conn.Open();
                     // Names are collected in the order the procedure returns them. An empty result
                     // gives an empty array, never null.
-                    ArrayList Users = new ArrayList();
+                    ArrayList Pages = new ArrayList();
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         // ToString on a DBNull column yields an empty string rather than throwing,
                         // so a null name shows up as "".
                         while (reader.Read())
-                            Users.Add(reader["PageName"].ToString());
+                            Pages.Add(reader["PageName"].ToString());
                     }
                     // ToArray with typeof(string) produces a real string[], so the as-cast does
                     // not yield null.
-                    String[] Pages = Users.ToArray(typeof(string)) as String[];
-                    return Pages;
+                    return Pages.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -170,14 +169,13 @@ namespace CydaNix.Security
                     conn.Open();
                     // Same collection pattern: one PageName per row, and an empty array when the
                     // application has no pages.
-                    ArrayList Users = new ArrayList();
+                    ArrayList Pages = new ArrayList();
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())
-                            Users.Add(reader["PageName"].ToString());
+                            Pages.Add(reader["PageName"].ToString());
                     }
-                    String[] Pages = Users.ToArray(typeof(string)) as String[];
-                    return Pages;
+                    return Pages.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -198,14 +196,13 @@ namespace CydaNix.Security
                     cmd.Parameters.Add(new SqlParameter("@PageName", PageName));
                     conn.Open();
                     // Collects the RoleName column. A page in no role gives an empty array.
-                    ArrayList Users = new ArrayList();
+                    ArrayList Roles = new ArrayList();
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())
-                            Users.Add(reader["RoleName"].ToString());
+                            Roles.Add(reader["RoleName"].ToString());
                     }
-                    String[] Roles = Users.ToArray(typeof(string)) as String[];
-                    return Roles;
+                    return Roles.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -227,16 +224,15 @@ namespace CydaNix.Security
                     conn.Open();
                     // One PageName per row in the order the procedure returns them. An unknown
                     // role simply gives an empty array.
-                    ArrayList Users = new ArrayList();
+                    ArrayList Pages = new ArrayList();
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())
                         {
-                            Users.Add(reader["PageName"].ToString());
+                            Pages.Add(reader["PageName"].ToString());
                         }
                     }
-                    String[] Pages = Users.ToArray(typeof(string)) as String[];
-                    return Pages;
+                    return Pages.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -270,7 +266,7 @@ namespace CydaNix.Security
                     // If the value came back as DBNull, ToString would give "" and Int32.Parse
                     // would throw FormatException instead of returning false.
                     int returnValue = Int32.Parse(cmd.Parameters["@ReturnValue"].Value.ToString());
-                    return returnValue == 1 ? true : false;
+                    return returnValue == 1;
                 }
             }
         }
@@ -288,11 +284,11 @@ namespace CydaNix.Security
                 {
                     // Same comma-joined form as AddPagesToRoles, so names containing commas are
                     // split by the procedure, and a null array throws.
-                    string PageName = string.Join(",", PagesToRemove);
-                    string RoleName = string.Join(",", Roles);
+                    string PageNames = string.Join(",", PagesToRemove);
+                    string RoleNames = string.Join(",", Roles);
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.Parameters.Add(new SqlParameter("@PageNames", PageName));
-                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleName));
+                    cmd.Parameters.Add(new SqlParameter("@PageNames", PageNames));
+                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleNames));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     conn.Open();
                     cmd.ExecuteNonQuery();
@@ -324,7 +320,7 @@ namespace CydaNix.Security
                     cmd.ExecuteScalar();
                     // A DBNull return value would make this parse throw rather than report false.
                     int returnValue = Int32.Parse(cmd.Parameters["@ReturnValue"].Value.ToString());
-                    return returnValue == 1 ? true : false;
+                    return returnValue == 1;
                 }
             }
         }

@@ -57,10 +57,10 @@ namespace CydaNix.Security
                     // Users and roles are sent as comma-separated lists, e.g. {"ann","bob"}
                     // becomes "ann,bob", for the procedure to split. Commas inside a name break it
                     // into two names, and a null array throws ArgumentNullException.
-                    string UserName = string.Join(",", UsersToAdd);
-                    string RoleName = string.Join(",", Roles);
-                    cmd.Parameters.Add(new SqlParameter("@UserNames", UserName));
-                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleName));
+                    string UserNames = string.Join(",", UsersToAdd);
+                    string RoleNames = string.Join(",", Roles);
+                    cmd.Parameters.Add(new SqlParameter("@UserNames", UserNames));
+                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleNames));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     // The UTC time, taken from the clock of the machine running this code.
                     cmd.Parameters.Add(new SqlParameter("@CurrentTimeUtc", DateTime.UtcNow));
@@ -114,7 +114,7 @@ namespace CydaNix.Security
                     cmd.ExecuteNonQuery();
                     // Success is judged by asking RoleExists afterwards. The method returns true
                     // only when the role no longer exists for this application.
-                    return RoleExists(RoleName) == false ? true : false;
+                    return !RoleExists(RoleName);
                 }
             }
         }
@@ -146,8 +146,7 @@ namespace CydaNix.Security
                             Users.Add(reader["UserName"].ToString());
                     }
                     // ToArray with typeof(string) returns a string[], so the as-cast succeeds.
-                    String[] users = Users.ToArray(typeof(string)) as String[];
-                    return users;
+                    return Users.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -166,14 +165,13 @@ namespace CydaNix.Security
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     conn.Open();
                     // One RoleName per row. An application with no roles yields an empty array.
-                    ArrayList Users = new ArrayList();
+                    ArrayList Roles = new ArrayList();
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())
-                            Users.Add(reader["RoleName"].ToString());
+                            Roles.Add(reader["RoleName"].ToString());
                     }
-                    String[] roles = Users.ToArray(typeof(string)) as String[];
-                    return roles;
+                    return Roles.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -195,14 +193,13 @@ namespace CydaNix.Security
                     conn.Open();
                     // Roles for the user within this application only. An unknown user gives an
                     // empty array.
-                    ArrayList Users = new ArrayList();
+                    ArrayList Roles = new ArrayList();
                     using (SqlDataReader reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())
-                            Users.Add(reader["RoleName"].ToString());
+                            Roles.Add(reader["RoleName"].ToString());
                     }
-                    String[] roles = Users.ToArray(typeof(string)) as String[];
-                    return roles;
+                    return Roles.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -232,8 +229,7 @@ namespace CydaNix.Security
                             Users.Add(reader["UserName"].ToString());
                         }
                     }
-                    String[] users = Users.ToArray(typeof(string)) as String[];
-                    return users;
+                    return Users.ToArray(typeof(string)) as String[];
                 }
             }
         }
@@ -267,7 +263,7 @@ namespace CydaNix.Security
                     // A DBNull return value would reach Int32.Parse as "" and throw
                     // FormatException.
                     int returnValue = Int32.Parse(cmd.Parameters["@ReturnValue"].Value.ToString());
-                    return returnValue == 1 ? true : false;
+                    return returnValue == 1;
                 }
             }
         }
@@ -284,11 +280,11 @@ namespace CydaNix.Security
                 using (SqlCommand cmd = new SqlCommand("RemoveUsersFromRoles", conn))
                 {
                     // Same comma-joined lists as AddUsersToRoles, split again by the procedure.
-                    string UserName = string.Join(",", UsersToRemove);
-                    string RoleName = string.Join(",", Roles);
+                    string UserNames = string.Join(",", UsersToRemove);
+                    string RoleNames = string.Join(",", Roles);
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.Parameters.Add(new SqlParameter("@UserNames", UserName));
-                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleName));
+                    cmd.Parameters.Add(new SqlParameter("@UserNames", UserNames));
+                    cmd.Parameters.Add(new SqlParameter("@RoleNames", RoleNames));
                     cmd.Parameters.Add(new SqlParameter("@ApplicationName", this.ApplicationName));
                     conn.Open();
                     cmd.ExecuteNonQuery();
@@ -320,7 +316,7 @@ namespace CydaNix.Security
                     cmd.ExecuteScalar();
                     // Parsing the return code throws if the procedure returned no value.
                     int returnValue = Int32.Parse(cmd.Parameters["@ReturnValue"].Value.ToString());
-                    return returnValue == 1 ? true : false;
+                    return returnValue == 1;
                 }
             }
         }
