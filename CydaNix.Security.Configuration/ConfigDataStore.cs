@@ -162,9 +162,7 @@ namespace CydaNix.Security.Configuration
 
                 DataProtector dp = new DataProtector(DataProtector.Store.USE_USER_STORE);
 
-                byte[] buf = new byte[m.Length];
-
-                buf = m.GetBuffer();
+                byte[] buf = m.GetBuffer();
                 buf = dp.Encrypt(buf, null);
 
                 IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForDomain();
@@ -172,7 +170,6 @@ namespace CydaNix.Security.Configuration
                 using (IsolatedStorageFileStream isfs = new IsolatedStorageFileStream(DATA_STORE_NAME, FileMode.Create, FileAccess.Write, isoFile))
                 {
                     isfs.Write(buf, 0, buf.Length);
-                    isfs.Close();
                 }
             }
 

@@ -14,7 +14,7 @@ namespace CydaNix.Security.Configuration
 	{
 		#region Private Variable(s)
 
-		private global::CydaNix.Security.Configuration.ConfigStore configStore;
+		private ConfigStore configStore;
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.Label label4;
@@ -196,15 +196,14 @@ namespace CydaNix.Security.Configuration
 
 		private string[]  SearchServers()
 		{
-			SQLInfoEnumerator temp = new SQLInfoEnumerator();
-			return temp.EnumerateSQLServers();
+			return new SQLInfoEnumerator().EnumerateSQLServers();
 		}
 
 		private string [] SearchDatabases(string ServerName)
 		{
-			SQLInfoEnumerator temp = new SQLInfoEnumerator();
-			temp.SQLServer = ServerName;
-			return temp.EnumerateSQLServersDatabases();
+			SQLInfoEnumerator enumerator = new SQLInfoEnumerator();
+			enumerator.SQLServer = ServerName;
+			return enumerator.EnumerateSQLServersDatabases();
 		}
 
 		private void btnSearchServers_Click(object sender, System.EventArgs e)
@@ -279,11 +278,11 @@ namespace CydaNix.Security.Configuration
 			else
 			{
 				configStore.ApplicationName = txtApplicationName.Text;
-				configStore.ApprovalStatusDefault = rdoApproved.Checked?true:false;
+				configStore.ApprovalStatusDefault = rdoApproved.Checked;
 				// Fixed at 128 bits, tied to the 16-character length check above.
 				configStore.EncryptionKeySize = 128;
 				configStore.InitializationVector = txtIV.Text;
-				configStore.LockOutStatusDefault = rdoLocked.Checked?true:false;
+				configStore.LockOutStatusDefault = rdoLocked.Checked;
 				configStore.MaxInvalidPasswordAttempt = (int)nmPasswordAttempt.Value;
 				configStore.MinPasswordLength = (int)nmMinPasswordLength.Value;
 				configStore.MinRequiredNonAlphanumericXters = (int)nmMinReqNonAlphaNum.Value;
@@ -364,8 +363,7 @@ namespace CydaNix.Security.Configuration
 		{
 			if(folderBrowserDialog.ShowDialog() == DialogResult.OK)
 			{
-				string path = folderBrowserDialog.SelectedPath;
-				this.txtSavePath.Text = path;
+				this.txtSavePath.Text = folderBrowserDialog.SelectedPath;
 			}
 		}
 
